@@ -10,8 +10,6 @@ public class GpxTests {
 
     static XElement Root(gpx g) => XDocument.Parse(g.Serialize()).Root;
 
-    static XElement[] Segments(gpx g) => Root(g).Element(G + "trk").Elements(G + "trkseg").ToArray();
-
     [Fact]
     public void MetadataSettersWriteNameDescAuthorAndTime() {
         gpx g = new gpx();
@@ -52,7 +50,7 @@ public class GpxTests {
         XElement trk = Root(g).Element(G + "trk");
         Assert.Equal("Loop", (string)trk.Element(G + "name"));
         Assert.Equal(2, (int)trk.Element(G + "number"));
-        XElement[] segs = Segments(g);
+        XElement[] segs = trk.Elements(G + "trkseg").ToArray();
         Assert.Equal(2, segs.Length);
         XElement first = segs[0].Elements(G + "trkpt").Single();
         Assert.Equal(47.1, (double)first.Attribute("lat"));
@@ -80,7 +78,7 @@ public class GpxTests {
 
         XElement trk = Root(g).Element(G + "trk");
         Assert.Equal("Second", (string)trk.Element(G + "name"));
-        Assert.Equal(47.9, (double)Segments(g).Single().Elements(G + "trkpt").Single().Attribute("lat"));
+        Assert.Equal(47.9, (double)trk.Elements(G + "trkseg").Single().Elements(G + "trkpt").Single().Attribute("lat"));
     }
 
     [Fact]
@@ -110,8 +108,9 @@ public class GpxTests {
 
         read.Metadata.Name("Renamed");
         read.Track.AddPoint(T0, "", 47.3, 8.3, 402m);
-        Assert.Equal("Renamed", (string)Root(read).Element(G + "metadata").Element(G + "name"));
-        XElement[] segs = Segments(read);
+        XElement root = Root(read);
+        Assert.Equal("Renamed", (string)root.Element(G + "metadata").Element(G + "name"));
+        XElement[] segs = root.Element(G + "trk").Elements(G + "trkseg").ToArray();
         Assert.Equal(2, segs.Length);
         Assert.Equal(new[] { 47.2, 47.3 }, segs[1].Elements(G + "trkpt").Select(p => (double)p.Attribute("lat")));
     }
