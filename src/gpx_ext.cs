@@ -161,18 +161,6 @@ namespace GPS_tracking {
                 [XmlElement(ElementName = "time")]
                 public DateTime time { get; set; }
                 /// <summary>
-                /// Gets or sets the name.
-                /// </summary>
-                /// <value>The name.</value>
-                [XmlElement(ElementName = "name")]
-                public string sName { get; set; }
-                /// <summary>
-                /// Gets or sets the comment.
-                /// </summary>
-                /// <value>The comment.</value>
-                [XmlElement(ElementName = "cmt")]
-                public string sComment { get; set; }
-                /// <summary>
                 /// Gets or sets the magvar.
                 /// </summary>
                 /// <value>The magvar.</value>
@@ -186,6 +174,18 @@ namespace GPS_tracking {
                 [XmlElement(ElementName = "geoidheight")]
                 public decimal? mGeoidheight { get; set; }
                 public bool ShouldSerializemGeoidheight() { return mGeoidheight.HasValue; }
+                /// <summary>
+                /// Gets or sets the name.
+                /// </summary>
+                /// <value>The name.</value>
+                [XmlElement(ElementName = "name")]
+                public string sName { get; set; }
+                /// <summary>
+                /// Gets or sets the comment.
+                /// </summary>
+                /// <value>The comment.</value>
+                [XmlElement(ElementName = "cmt")]
+                public string sComment { get; set; }
                 /// <summary>
                 /// Gets or sets the fix string.
                 /// </summary>
@@ -203,19 +203,19 @@ namespace GPS_tracking {
                 /// </summary>
                 public bool ShouldSerializeucSat() { return ucSat.HasValue; }
                 /// <summary>
-                /// Gets or sets the vdop.
-                /// </summary>
-                /// <value>The vdop.</value>
-                [XmlElement(ElementName = "vdop")]
-                public decimal? mVdop { get; set; }
-                public bool ShouldSerializemVdop() { return mVdop.HasValue; }
-                /// <summary>
                 /// Gets or sets the hdop.
                 /// </summary>
                 /// <value>The hdop.</value>
                 [XmlElement(ElementName = "hdop")]
                 public decimal? mHdop { get; set; }
                 public bool ShouldSerializemHdop() { return mHdop.HasValue; }
+                /// <summary>
+                /// Gets or sets the vdop.
+                /// </summary>
+                /// <value>The vdop.</value>
+                [XmlElement(ElementName = "vdop")]
+                public decimal? mVdop { get; set; }
+                public bool ShouldSerializemVdop() { return mVdop.HasValue; }
                 /// <summary>
                 /// Gets or sets the pdop.
                 /// </summary>
@@ -313,8 +313,6 @@ namespace GPS_tracking {
             /// Class TrkType.
             /// </summary>
             public class TrackType {
-                [XmlElement(ElementName = "trkseg")]
-                public List<Segment> segment { get; set; }
                 [XmlElement(ElementName = "name")]
                 public string Name { get; set; }
                 [XmlElement(ElementName = "number")]
@@ -324,6 +322,8 @@ namespace GPS_tracking {
                     set {
                     }
                 }
+                [XmlElement(ElementName = "trkseg")]
+                public List<Segment> segment { get; set; }
                 
                 public TrackType() {
                     segment = new List<Segment>();                }

@@ -48,6 +48,7 @@ public class GpxTests {
         g.Track.AddPoint(T0.AddMinutes(2), "", 47.3, 8.3, 402m, 0, 0m, 0m);
 
         XElement trk = Root(g).Element(G + "trk");
+        Assert.Equal(new[] { "name", "number", "trkseg", "trkseg" }, trk.Elements().Select(e => e.Name.LocalName));
         Assert.Equal("Loop", (string)trk.Element(G + "name"));
         Assert.Equal(2, (int)trk.Element(G + "number"));
         XElement[] segs = trk.Elements(G + "trkseg").ToArray();
@@ -62,6 +63,7 @@ public class GpxTests {
 
         XElement[] second = segs[1].Elements(G + "trkpt").ToArray();
         Assert.Equal(new[] { 47.2, 47.3 }, second.Select(p => (double)p.Attribute("lat")));
+        Assert.Equal(new[] { "ele", "time", "sat", "hdop", "vdop" }, second[0].Elements().Select(e => e.Name.LocalName));
         Assert.Equal(new[] { 7, 0 }, second.Select(p => (int)p.Element(G + "sat")));
         Assert.Equal(new[] { 1.2m, 0m }, second.Select(p => (decimal)p.Element(G + "hdop")));
         Assert.Equal(new[] { 1.8m, 0m }, second.Select(p => (decimal)p.Element(G + "vdop")));
