@@ -28,7 +28,7 @@ namespace GPS_tracking {
         }
 
         public void AddWaypoint(DateTime dt, double dLatitude, double dLongitude, float fElevation) {
-            gpxSchema.wpt.Add( new GpxRoot.WaypointType("Test", dLatitude,dLongitude, fElevation ));
+            gpxSchema.wpt.Add( new GpxRoot.WaypointType(null, dLatitude,dLongitude, fElevation ) { time = dt });
         }
 
         public string Serialize() {
@@ -301,6 +301,13 @@ namespace GPS_tracking {
                 /// <value>The d elevation.</value>
                 [XmlElement(ElementName = "ele")]
                 public float dElevation { get; set; }
+                /// <summary>
+                /// Gets or sets the time; the time element is left out when it is not set.
+                /// </summary>
+                /// <value>The time.</value>
+                [XmlElement(ElementName = "time")]
+                public DateTime? time { get; set; }
+                public bool ShouldSerializetime() { return time.HasValue; }
                 /// <summary>
                 /// Gets or sets the name.
                 /// </summary>

@@ -7,6 +7,7 @@ using Xunit;
 public class GpxTests {
     static readonly XNamespace G = "http://www.topografix.com/GPX/1/1";
     static readonly DateTime T0 = new DateTime(2026, 12, 13, 8, 0, 0, DateTimeKind.Utc);
+    static readonly DateTime T1 = T0.AddMinutes(30);
 
     static XElement Root(gpx g) => XDocument.Parse(g.Serialize()).Root;
 
@@ -26,16 +27,18 @@ public class GpxTests {
     }
 
     [Fact]
-    public void EachWaypointIsWrittenWithLatLonAndEle() {
+    public void EachWaypointIsWrittenWithLatLonEleAndTime() {
         gpx g = new gpx();
         g.AddWaypoint(T0, 47.5, 8.25, 400f);
-        g.AddWaypoint(T0, -33.75, 151.125, 12.5f);
+        g.AddWaypoint(T1, -33.75, 151.125, 12.5f);
 
         XElement[] wpt = Root(g).Elements(G + "wpt").ToArray();
         Assert.Equal(2, wpt.Length);
         Assert.Equal(new[] { 47.5, -33.75 }, wpt.Select(w => (double)w.Attribute("lat")));
         Assert.Equal(new[] { 8.25, 151.125 }, wpt.Select(w => (double)w.Attribute("lon")));
         Assert.Equal(new[] { 400f, 12.5f }, wpt.Select(w => (float)w.Element(G + "ele")));
+        Assert.Equal(new[] { T0, T1 }, wpt.Select(w => ((DateTime)w.Element(G + "time")).ToUniversalTime()));
+        Assert.All(wpt, w => Assert.Null(w.Element(G + "name")));
     }
 
     [Fact]
