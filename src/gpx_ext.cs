@@ -242,19 +242,19 @@ namespace GPS_tracking {
                 /// </summary>
                 /// <value>The author.</value>
                 [XmlElement(ElementName = "author")]
-                public string Author { get; set; }
+                public PersonType Author { get; set; }
                 /// <summary>
                 /// Gets or sets the copyright.
                 /// </summary>
                 /// <value>The copyright.</value>
                 [XmlElement(ElementName = "copyright")]
-                public string Copyright { get; set; }
+                public CopyrightType Copyright { get; set; }
                 /// <summary>
-                /// Gets or sets the link.
+                /// Gets or sets the links; GPX allows any number of them.
                 /// </summary>
-                /// <value>The link.</value>
+                /// <value>The links.</value>
                 [XmlElement(ElementName = "link")]
-                public string Link { get; set; }
+                public List<LinkType> Link { get; set; }
                 /// <summary>
                 /// Gets or sets the time.
                 /// </summary>
@@ -267,6 +267,52 @@ namespace GPS_tracking {
                 /// <value>The keywords.</value>
                 [XmlElement(ElementName = "keywords")]
                 public string Keywords { get; set; }
+            }
+
+            /// <summary>
+            /// Class PersonType: the author of the document, as name, email and link elements.
+            /// </summary>
+            public class PersonType {
+                [XmlElement(ElementName = "name")]
+                public string Name { get; set; }
+                [XmlElement(ElementName = "email")]
+                public EmailType Email { get; set; }
+                [XmlElement(ElementName = "link")]
+                public LinkType Link { get; set; }
+            }
+
+            /// <summary>
+            /// Class EmailType: an address split into its id and domain attributes.
+            /// </summary>
+            public class EmailType {
+                [XmlAttribute(AttributeName = "id")]
+                public string Id { get; set; }
+                [XmlAttribute(AttributeName = "domain")]
+                public string Domain { get; set; }
+            }
+
+            /// <summary>
+            /// Class LinkType: an href attribute with optional text and type elements.
+            /// </summary>
+            public class LinkType {
+                [XmlAttribute(AttributeName = "href")]
+                public string Href { get; set; }
+                [XmlElement(ElementName = "text")]
+                public string Text { get; set; }
+                [XmlElement(ElementName = "type")]
+                public string Type { get; set; }
+            }
+
+            /// <summary>
+            /// Class CopyrightType: the holder as an author attribute, with year and license elements.
+            /// </summary>
+            public class CopyrightType {
+                [XmlAttribute(AttributeName = "author")]
+                public string Author { get; set; }
+                [XmlElement(ElementName = "year")]
+                public string Year { get; set; }
+                [XmlElement(ElementName = "license")]
+                public string License { get; set; }
             }
 
             /// <summary>
@@ -403,7 +449,7 @@ namespace GPS_tracking {
             /// These setters write straight into the current root's metadata, so values set before
             /// a Deserialize call are replaced by those read from the text.
             /// </summary>
-            public void Author(string s) { Gpx.gpxSchema.Metadata.Author = s; }
+            public void Author(string s) { Gpx.gpxSchema.Metadata.Author = new GpxRoot.PersonType { Name = s }; }
             public void Description(string s) { Gpx.gpxSchema.Metadata.Desc = s; }
             public void Name(string s) { Gpx.gpxSchema.Metadata.Name = s; }
             public void Time(DateTime dt) { Gpx.gpxSchema.Metadata.Time = dt; }

@@ -22,7 +22,7 @@ public class GpxTests {
         XElement m = Root(g).Element(G + "metadata");
         Assert.Equal("Walk", (string)m.Element(G + "name"));
         Assert.Equal("Around the lake", (string)m.Element(G + "desc"));
-        Assert.Equal("Ann", (string)m.Element(G + "author"));
+        Assert.Equal("Ann", (string)m.Element(G + "author").Element(G + "name"));
         Assert.Equal(T0, ((DateTime)m.Element(G + "time")).ToUniversalTime());
     }
 
@@ -118,6 +118,22 @@ public class GpxTests {
         XElement[] segs = root.Element(G + "trk").Elements(G + "trkseg").ToArray();
         Assert.Equal(2, segs.Length);
         Assert.Equal(new[] { 47.2, 47.3 }, segs[1].Elements(G + "trkpt").Select(p => (double)p.Attribute("lat")));
+    }
+
+    [Fact]
+    public void DeserializeReadsAuthorCopyrightAndLinksWithTheirChildElements() {
+        string text = @"<gpx xmlns:xsd=""http://www.w3.org/2001/XMLSchema"" version=""1.1"" creator=""other"" xmlns=""http://www.topografix.com/GPX/1/1"">
+  <metadata>
+    <author><name>Ann</name><email id=""ann"" domain=""example.org"" /><link href=""https://example.org/ann""><text>Ann</text></link></author>
+    <copyright author=""Ann""><year>2026</year><license>https://example.org/license</license></copyright>
+    <link href=""https://example.org/a""><text>A</text><type>text/html</type></link>
+    <link href=""https://example.org/b"" />
+    <time>2026-12-13T08:00:00Z</time>
+  </metadata>
+</gpx>";
+        gpx g = new gpx();
+        g.Deserialize(text);
+        Assert.True(XNode.DeepEquals(XDocument.Parse(text).Root, Root(g)), g.Serialize());
     }
 
     [Fact]
