@@ -369,12 +369,8 @@ namespace GPS_tracking {
                 [XmlElement(ElementName = "name")]
                 public string Name { get; set; }
                 [XmlElement(ElementName = "number")]
-                public int Number { get {
-                        return segment.Count;
-                    }
-                    set {
-                    }
-                }
+                public int? Number { get; set; }
+                public bool ShouldSerializeNumber() { return Number.HasValue; }
                 [XmlElement(ElementName = "trkseg")]
                 public List<Segment> segment { get; set; }
                 

@@ -42,7 +42,7 @@ public class GpxTests {
     }
 
     [Fact]
-    public void PointsGoToTheLastSegmentAndNumberCountsSegments() {
+    public void PointsGoToTheLastSegment() {
         gpx g = new gpx();
         g.Track.New("Loop");
         g.Track.AddPoint(T0, "", 47.1, 8.1, 400m);
@@ -51,9 +51,8 @@ public class GpxTests {
         g.Track.AddPoint(T0.AddMinutes(2), "", 47.3, 8.3, 402m, 0, 0m, 0m);
 
         XElement trk = Root(g).Element(G + "trk");
-        Assert.Equal(new[] { "name", "number", "trkseg", "trkseg" }, trk.Elements().Select(e => e.Name.LocalName));
+        Assert.Equal(new[] { "name", "trkseg", "trkseg" }, trk.Elements().Select(e => e.Name.LocalName));
         Assert.Equal("Loop", (string)trk.Element(G + "name"));
-        Assert.Equal(2, (int)trk.Element(G + "number"));
         XElement[] segs = trk.Elements(G + "trkseg").ToArray();
         Assert.Equal(2, segs.Length);
         XElement first = segs[0].Elements(G + "trkpt").Single();
