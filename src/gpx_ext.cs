@@ -159,7 +159,8 @@ namespace GPS_tracking {
                 /// </summary>
                 /// <value>The time.</value>
                 [XmlElement(ElementName = "time")]
-                public DateTime time { get; set; }
+                public DateTime? time { get; set; }
+                public bool ShouldSerializetime() { return time.HasValue; }
                 /// <summary>
                 /// Gets or sets the magvar.
                 /// </summary>
@@ -260,7 +261,8 @@ namespace GPS_tracking {
                 /// </summary>
                 /// <value>The time.</value>
                 [XmlElement(ElementName = "time")]
-                public DateTime Time { get; set; }
+                public DateTime? Time { get; set; }
+                public bool ShouldSerializeTime() { return Time.HasValue; }
                 /// <summary>
                 /// Gets or sets the keywords.
                 /// </summary>
@@ -346,7 +348,8 @@ namespace GPS_tracking {
                 /// </summary>
                 /// <value>The d elevation.</value>
                 [XmlElement(ElementName = "ele")]
-                public float dElevation { get; set; }
+                public float? dElevation { get; set; }
+                public bool ShouldSerializedElevation() { return dElevation.HasValue; }
                 /// <summary>
                 /// Gets or sets the time; the time element is left out when it is not set.
                 /// </summary>

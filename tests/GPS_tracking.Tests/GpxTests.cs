@@ -120,15 +120,16 @@ public class GpxTests {
     }
 
     [Fact]
-    public void DeserializeReadsAuthorCopyrightAndLinksWithTheirChildElements() {
+    public void DeserializeOfAnotherWritersFileWritesItBackUnchanged() {
         string text = @"<gpx xmlns:xsd=""http://www.w3.org/2001/XMLSchema"" version=""1.1"" creator=""other"" xmlns=""http://www.topografix.com/GPX/1/1"">
   <metadata>
     <author><name>Ann</name><email id=""ann"" domain=""example.org"" /><link href=""https://example.org/ann""><text>Ann</text></link></author>
     <copyright author=""Ann""><year>2026</year><license>https://example.org/license</license></copyright>
     <link href=""https://example.org/a""><text>A</text><type>text/html</type></link>
     <link href=""https://example.org/b"" />
-    <time>2026-12-13T08:00:00Z</time>
   </metadata>
+  <wpt lat=""47.5"" lon=""8.25""><name>No ele or time</name></wpt>
+  <trk><trkseg><trkpt lat=""47.1"" lon=""8.1""><ele>400</ele><magvar>2.5</magvar><name>No time</name></trkpt></trkseg></trk>
 </gpx>";
         gpx g = new gpx();
         g.Deserialize(text);
