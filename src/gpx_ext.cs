@@ -53,10 +53,9 @@ namespace GPS_tracking {
                 // DTDs are ignored and no resolver is set, so no external entities or schemas are
                 // fetched while reading.
                 XmlReader xmlReader = XmlReader.Create(reader, new XmlReaderSettings { DtdProcessing = DtdProcessing.Ignore, XmlResolver = null });
-                GpxRoot d = (GpxRoot) serializer.Deserialize(xmlReader);
                 // The root is replaced only after a successful read, so on a parse error the
                 // exception propagates and the previous document is kept.
-                gpxSchema = d;
+                gpxSchema = (GpxRoot) serializer.Deserialize(xmlReader);
             } catch (Exception) { throw; }
         }
 
