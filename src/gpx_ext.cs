@@ -428,10 +428,10 @@ namespace GPS_tracking {
             /// New first or they throw NullReferenceException.
             /// </summary>
             public void CreateSegment() { Gpx.gpxSchema.trk.segment.Add(new GpxRoot.TrackType.Segment() ); }
-            public void New(string v) {
+            public void New(string name) {
                 // Calling New again replaces the whole track, and any segments and points added
                 // before are dropped.
-                Gpx.gpxSchema.trk = new GpxRoot.TrackType(v);
+                Gpx.gpxSchema.trk = new GpxRoot.TrackType(name);
             }
             public void AddPoint(DateTime dt, string name, double dLatitude, double dLongitude, decimal mElevation) {
                 Gpx.gpxSchema.trk.AddPoint(dt, dLatitude, dLongitude, mElevation);
